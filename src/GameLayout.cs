@@ -286,10 +286,10 @@ public class GameLayout : MonoBehaviour
 		if (layout[0, 0] == null || layout[1, 0] == null)
 			return true;
 
-		if (layout[0, 0] != null && layout[0, 0].type == GameRoot.Type.Landscape && layout[0, 1] == null)
+		if (layout[0, 0] != null && layout[0, 0].type == Type.Landscape && layout[0, 1] == null)
 			return true;
 
-		if (layout[1, 0] != null && layout[1, 0].type == GameRoot.Type.Landscape && layout[1, 1] == null)
+		if (layout[1, 0] != null && layout[1, 0].type == Type.Landscape && layout[1, 1] == null)
 			return true;
 
 		return false;
