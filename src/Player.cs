@@ -21,6 +21,9 @@ public class Player : MonoBehaviour {
 	}
 
     public void reset () {
+		transform.localPosition = new Vector3(transform.localPosition.x, originY, transform.localPosition.z);
+		velocityY = 0;
+		isGround = true;
 	}
 
 	public void jump () {
