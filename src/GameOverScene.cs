@@ -22,9 +22,8 @@ public class GameOverScene : BaseScene {
 		} else {
 			group.alpha = 0;
 			LeanTween.cancel(gameObject);
-			// Chains to the base completion, so the override below, with its message and save,
-			// does not run on this path.
-			LeanTween.value(gameObject, onUpdateTween, group.alpha, 1, .25f).setOnComplete(base.onCompleteShow).setDelay(0.5f);
+			// Chains to the override below, with its message and save.
+			LeanTween.value(gameObject, onUpdateTween, group.alpha, 1, .25f).setOnComplete(onCompleteShow).setDelay(0.5f);
 		}
 
 		UI.HideScene(UI.Scene.Game, true);

@@ -48,9 +48,8 @@ public class MainScene : BaseScene {
 			onCompleteShow();
 		} else {
 			LeanTween.cancel(gameObject);
-			// Like the game-over screen, this chains to the base completion, so the override that
-			// resets the layout and the pause flags runs only on the immediate path.
-			LeanTween.value(gameObject, onUpdateTween, group.alpha, 1, .25f).setOnComplete(base.onCompleteShow);
+			// Chains to the override below, which resets the layout and the pause flags.
+			LeanTween.value(gameObject, onUpdateTween, group.alpha, 1, .25f).setOnComplete(onCompleteShow);
 
 			float time = 0.25f;
 			LeanTweenType easeType = LeanTweenType.easeOutQuart;
