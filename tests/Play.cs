@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game afresh with the example's builder and plays it through the host's input.
+/// </summary>
+static class Play
+{
+	public static string folder()
+	{
+		return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+	}
+
+	/// <summary>
+	/// A new start of the program: a fresh engine, the game's statics as a new process has them.
+	/// </summary>
+	public static SceneBuilder start(string data = null, string account = null, float boot = 0.5f)
+	{
+		Host.reset();
+		Application.persistentDataPath = data ?? folder();
+		Environment.SetEnvironmentVariable("GAME_ACCOUNT", account);
+		GameManager.Reset();
+		GameManager.Level = 0;
+		GameManager.Score = 0;
+		GameManager.Speed = 1;
+		GameColor.Reset();
+		SceneBuilder scene = SceneBuilder.build();
+		GameLayout.Reset();
+		Host.run(boot);
+		return scene;
+	}
+
+	public static void tapToStart(SceneBuilder scene)
+	{
+		scene.command("tap 0 0");
+		scene.command("wait 0.6");
+	}
+
+	public static GameRoot[] games()
+	{
+		return Host.findAll<GameRoot>().ToArray();
+	}
+
+	public static Transform hurdles(GameRoot game)
+	{
+		return (game.platform is DashPlatform dash ? dash.platform.transform : game.platform.transform).GetChild(0);
+	}
+
+	/// <summary>
+	/// Runs frames, tapping a game whenever a hurdle comes near its player, until done or game over.
+	/// </summary>
+	public static void playUntil(Func<bool> done, float seconds = 60)
+	{
+		for (int frames = (int)(seconds / Host.FrameTime); 0 < frames && !done() && UI.CurrentScene != UI.Scene.GameOver; frames--)
+		{
+			foreach (GameRoot game in games())
+			{
+				Transform parent = hurdles(game);
+				for (int i = 0; i < parent.childCount; i++)
+				{
+					float ahead = game.platform is Circle circle
+						? (parent.GetChild(i).localEulerAngles.z - circle.playerPivot.transform.localEulerAngles.z + 360) % 360 / 40
+						: (parent.GetChild(i).position.x - game.player.transform.position.x) / game.parent.transform.localScale.x / 1.5f;
+					if (0.35f < ahead && ahead < 0.6f)
+						Host.touch(game.transform.position);
+				}
+			}
+			Host.step(Host.FrameTime);
+		}
+	}
+
+	/// <summary>
+	/// Puts a hurdle from the pool just ahead of the main game's player, then runs until it is hit.
+	/// </summary>
+	public static void hitHurdle(SceneBuilder scene)
+	{
+		Circle circle = (Circle)scene.mainGame.platform;
+		GameObject hurdle = ObjectPool.Clone(circle.hurdleTemplete, hurdles(scene.mainGame));
+		hurdle.transform.localEulerAngles = new Vector3(0, 0, circle.playerPivot.transform.localEulerAngles.z + 15);
+		for (int i = 0; i < 200 && UI.CurrentScene != UI.Scene.GameOver; i++)
+			Host.step(Host.FrameTime);
+		Assert.Equal(UI.Scene.GameOver, UI.CurrentScene);
+	}
+}
