@@ -170,7 +170,8 @@ public class JobTests
 		Play.tapToStart(scene);
 		GameManager.Score = 500;
 		Play.playUntil(() => Play.games().Length == 2);
-		Play.hitHurdle(scene);
+		Play.hitHurdle(scene, 0.6f);
+		Assert.True(scene.mainGame.player.transform.localPosition.y > SceneBuilder.CircleRestY + 0.3f);
 		scene.command("wait 1");
 		scene.command("press retry");
 		string screen = scene.command("wait 0.5");

@@ -28,6 +28,11 @@ static class Play
 		GameManager.Level = 0;
 		GameManager.Score = 0;
 		GameManager.Speed = 1;
+		GameManager.Coin = 0;
+		GameManager.BestScore = 0;
+		GameManager.Lv2ArrivedCount = 0;
+		GameManager.Sound = true;
+		GameManager.Music = true;
 		GameColor.Reset();
 		SceneBuilder scene = SceneBuilder.build();
 		GameLayout.Reset();
@@ -75,13 +80,17 @@ static class Play
 	}
 
 	/// <summary>
-	/// Puts a hurdle from the pool just ahead of the main game's player, then runs until it is hit.
+	/// Puts a hurdle from the pool just ahead of the main game's player, then runs until it is hit;
+	/// a hurdle lifted by height is hit in the air.
 	/// </summary>
-	public static void hitHurdle(SceneBuilder scene)
+	public static void hitHurdle(SceneBuilder scene, float height = 0)
 	{
 		Circle circle = (Circle)scene.mainGame.platform;
 		GameObject hurdle = ObjectPool.Clone(circle.hurdleTemplete, hurdles(scene.mainGame));
 		hurdle.transform.localEulerAngles = new Vector3(0, 0, circle.playerPivot.transform.localEulerAngles.z + 15);
+		hurdle.transform.GetChild(0).localPosition = new Vector3(0, 0.7f + height, 0);
+		if (0 < height)
+			scene.mainGame.player.jump();
 		for (int i = 0; i < 200 && UI.CurrentScene != UI.Scene.GameOver; i++)
 			Host.step(Host.FrameTime);
 		Assert.Equal(UI.Scene.GameOver, UI.CurrentScene);
