@@ -80,7 +80,7 @@ public class SceneBuilder
 		tap.arg = mainGame;
 		foreach (string language in new[] { "English", "Japanese" })
 		{
-			SetLanguage setLanguage = button(language.ToLowerInvariant(), main.gameObject, null).AddComponent<SetLanguage>();
+			SetLanguage setLanguage = make(language, main.gameObject, isUI: true).AddComponent<SetLanguage>();
 			setLanguage._Language = language;
 			buttons[language.ToLowerInvariant()] = (setLanguage.gameObject, setLanguage.ApplyLanguage);
 		}
@@ -345,20 +345,29 @@ public class SceneBuilder
 			+ " size " + format(8 * size.x) + " x " + format(4.8f * size.y)
 			+ string.Format(" colour #{0:X2}{1:X2}{2:X2}", (int)Math.Round(color.r * 255), (int)Math.Round(color.g * 255), (int)Math.Round(color.b * 255))
 			+ " player " + format(height) + " hurdles:");
-		Transform platform = dash ? ((DashPlatform)game.platform).platform.transform : game.platform.transform;
-		for (int i = 0; i < platform.childCount; i++)
-		{
-			Transform hurdles = platform.GetChild(i);
-			for (int j = 0; hurdles.gameObject.name == "HurdleParent" && j < hurdles.childCount; j++)
-			{
-				Transform hurdle = hurdles.GetChild(j);
-				if (dash)
-					line.Append(" " + format((hurdle.position.x - game.player.transform.position.x) / game.parent.transform.localScale.x));
-				else
-					line.Append(" " + Math.Round((hurdle.localEulerAngles.z - ((Circle)game.platform).playerPivot.transform.localEulerAngles.z + 360) % 360) + "°");
-			}
-		}
+		Transform parent = hurdles(game);
+		for (int i = 0; i < parent.childCount; i++)
+			line.Append(" " + (dash ? format(ahead(game, parent.GetChild(i))) : Math.Round(ahead(game, parent.GetChild(i))) + "°"));
 		return line.ToString();
+	}
+
+	/// <summary>
+	/// The object that Platform.Awake makes to hold the hurdles: the only child of a circle's
+	/// platform, or of a dash's ground.
+	/// </summary>
+	public static Transform hurdles(GameRoot game)
+	{
+		return (game.platform is DashPlatform dash ? dash.platform.transform : game.platform.transform).GetChild(0);
+	}
+
+	/// <summary>
+	/// How far a hurdle is ahead of the player: degrees on a circle, units of the game on a dash.
+	/// </summary>
+	public static float ahead(GameRoot game, Transform hurdle)
+	{
+		if (game.platform is Circle circle)
+			return (hurdle.localEulerAngles.z - circle.playerPivot.transform.localEulerAngles.z + 360) % 360;
+		return (hurdle.position.x - game.player.transform.position.x) / game.parent.transform.localScale.x;
 	}
 
 	static float alpha(Transform transform)

@@ -96,10 +96,9 @@ public class JobTests
 	{
 		SceneBuilder scene = Play.start();
 		Play.tapToStart(scene);
-		Transform hurdles = Play.hurdles(scene.mainGame);
+		Transform hurdles = SceneBuilder.hurdles(scene.mainGame);
 		Play.playUntil(() => hurdles.childCount > 0);
-		Transform pivot = ((Circle)scene.mainGame.platform).playerPivot.transform;
-		Assert.InRange((hurdles.GetChild(0).localEulerAngles.z - pivot.localEulerAngles.z + 360) % 360, 148, 315);
+		Assert.InRange(SceneBuilder.ahead(scene.mainGame, hurdles.GetChild(0)), 148, 315);
 		float score = GameManager.Score;
 		Assert.True(score > 0);
 		Assert.Contains("Score: " + Mathf.RoundToInt(score), scene.describe());

@@ -51,11 +51,6 @@ static class Play
 		return Host.findAll<GameRoot>().ToArray();
 	}
 
-	public static Transform hurdles(GameRoot game)
-	{
-		return (game.platform is DashPlatform dash ? dash.platform.transform : game.platform.transform).GetChild(0);
-	}
-
 	/// <summary>
 	/// Runs frames, tapping a game whenever a hurdle comes near its player, until done or game over.
 	/// </summary>
@@ -65,12 +60,11 @@ static class Play
 		{
 			foreach (GameRoot game in games())
 			{
-				Transform parent = hurdles(game);
+				Transform parent = SceneBuilder.hurdles(game);
 				for (int i = 0; i < parent.childCount; i++)
 				{
-					float ahead = game.platform is Circle circle
-						? (parent.GetChild(i).localEulerAngles.z - circle.playerPivot.transform.localEulerAngles.z + 360) % 360 / 40
-						: (parent.GetChild(i).position.x - game.player.transform.position.x) / game.parent.transform.localScale.x / 1.5f;
+					// In seconds: the circle turns 40 degrees a second, dash hurdles come 1.5 units a second.
+					float ahead = SceneBuilder.ahead(game, parent.GetChild(i)) / (game.platform is Circle ? 40 : 1.5f);
 					if (0.35f < ahead && ahead < 0.6f)
 						Host.touch(game.transform.position);
 				}
@@ -86,7 +80,7 @@ static class Play
 	public static void hitHurdle(SceneBuilder scene, float height = 0)
 	{
 		Circle circle = (Circle)scene.mainGame.platform;
-		GameObject hurdle = ObjectPool.Clone(circle.hurdleTemplete, hurdles(scene.mainGame));
+		GameObject hurdle = ObjectPool.Clone(circle.hurdleTemplete, SceneBuilder.hurdles(scene.mainGame));
 		hurdle.transform.localEulerAngles = new Vector3(0, 0, circle.playerPivot.transform.localEulerAngles.z + 15);
 		hurdle.transform.GetChild(0).localPosition = new Vector3(0, 0.7f + height, 0);
 		if (0 < height)

@@ -124,7 +124,7 @@ public class RuleTests
 	public void poolReusesAReleasedHurdleAndTakesItOutOfItsParent()
 	{
 		SceneBuilder scene = Play.start();
-		Transform parent = Play.hurdles(scene.mainGame);
+		Transform parent = SceneBuilder.hurdles(scene.mainGame);
 		GameObject template = scene.mainGame.platform.hurdleTemplete;
 		GameObject hurdle = ObjectPool.Clone(template, parent);
 		Assert.Same(parent, hurdle.transform.parent);
