@@ -30,9 +30,9 @@ public class Circle : Platform {
 	/// <summary>
 	/// Picks an angle 150–315° ahead of the player, normalised to 0–360. The 360 added before the
 	/// modulo keeps the sum non-negative. It retries until it is at least distanceHurdle degrees
-	/// from every existing hurdle, and the value shifted by -360 covers the wrap past 0°. For
-	/// example, an existing hurdle at 350 and a candidate at 10: 10-(-10)=20, which is below 50, so
-	/// they overlap.
+	/// from every existing hurdle, and the value shifted by -360 or +360 covers the wrap past 0°.
+	/// For example, an existing hurdle at 350 and a candidate at 10: 10-(-10)=20, which is below 50,
+	/// so they overlap; so do an existing hurdle at 10 and a candidate at 350: 370-350=20.
 	/// </summary>
 	void setHurdlePosition(System.Action<float> onSuccess, System.Action onFail, int retryCount = 10) {
 		float z = (playerPivot.transform.localEulerAngles.z + MathUtil.random(150, 315) + 360) % 360;
@@ -53,7 +53,8 @@ public class Circle : Platform {
 			bool isOverlap = false;
 			for(int j = 0; j < tempPositionList.Count; j++) {
 				if(Mathf.Max(tempPositionList[j], z) - Mathf.Min(tempPositionList[j], z) < distanceHurdle ||
-					Mathf.Max(tempPositionList[j] - 360, z) - Mathf.Min(tempPositionList[j] - 360, z) < distanceHurdle) {
+					Mathf.Max(tempPositionList[j] - 360, z) - Mathf.Min(tempPositionList[j] - 360, z) < distanceHurdle ||
+					Mathf.Max(tempPositionList[j] + 360, z) - Mathf.Min(tempPositionList[j] + 360, z) < distanceHurdle) {
 					isOverlap = true;
 					break;
 				}

@@ -190,7 +190,8 @@ public class GameLayout : MonoBehaviour
 	/// <summary>
 	/// Placement uses Level before it is raised. From level 1 the bottom row is chosen at random
 	/// only once CanSlpitTopDown holds. Levels 2 and 3 fill the top row first, then the bottom, and
-	/// speed up.
+	/// speed up. A landscape game goes beside a landscape game only, so while the top row's first
+	/// game is portrait it always takes the bottom row, where canAddLandscape found room for it.
 	/// </summary>
 	public void add(GameRoot game, bool usingPool = true)
 	{
@@ -198,6 +199,7 @@ public class GameLayout : MonoBehaviour
 			return;
 
 		game.setBackgroundColor(GameColor.GetRandom());
+		bool isLandscapeBelow = game.type == Type.Landscape && layout[0, 0] != null && layout[0, 0].type != Type.Landscape;
 
 		switch (GameManager.Level)
 		{
@@ -208,7 +210,7 @@ public class GameLayout : MonoBehaviour
 				}
 			case 1: // ----- 1 level
 				{
-					if (MathUtil.random(1, 2) == 1 && GameManager.CanSlpitTopDown)
+					if ((MathUtil.random(1, 2) == 1 && GameManager.CanSlpitTopDown) || isLandscapeBelow)
 						addGameToBottom(game, usingPool);
 					else
 						addGameToTop(game, usingPool);
@@ -216,7 +218,7 @@ public class GameLayout : MonoBehaviour
 				}
 			case 2: // ----- 2 level
 				{
-					if (isFullTopLayout())
+					if (isFullTopLayout() || isLandscapeBelow)
 						addGameToBottom(game, usingPool);
 					else
 						addGameToTop(game, usingPool);
@@ -227,7 +229,7 @@ public class GameLayout : MonoBehaviour
 				}
 			case 3: // ----- 3 level
 				{
-					if (isFullTopLayout())
+					if (isFullTopLayout() || isLandscapeBelow)
 						addGameToBottom(game, usingPool);
 					else
 						addGameToTop(game, usingPool);

@@ -104,6 +104,21 @@ public class JobTests
 		Assert.Contains("Score: " + Mathf.RoundToInt(score), scene.describe());
 		scene.command("wait 0.5");
 		Assert.True(GameManager.Score > score);
+
+		// New hurdles keep their distance from one at 10° across 0°, the player being at 200°.
+		GameManager.Pause = true;
+		Circle circle = (Circle)scene.mainGame.platform;
+		circle.reset();
+		circle.playerPivot.transform.localEulerAngles = new Vector3(0, 0, 200);
+		ObjectPool.Clone(circle.hurdleTemplete, hurdles).transform.localEulerAngles = new Vector3(0, 0, 10);
+		for (int i = 0; i < 100; i++)
+		{
+			GameObject hurdle = ObjectPool.Clone(circle.hurdleTemplete, hurdles);
+			circle.gameObject.SendMessage("onCreateHurdle", hurdle);
+			float gap = Math.Abs(hurdle.transform.localEulerAngles.z - 10);
+			Assert.True(!hurdle.activeSelf || Math.Min(gap, 360 - gap) >= circle.distanceHurdle, "hurdle at " + hurdle.transform.localEulerAngles.z);
+			ObjectPool.Release(hurdle);
+		}
 	}
 
 	[Fact]
@@ -154,7 +169,10 @@ public class JobTests
 		});
 		Assert.Equal(new[] { "3", "2", "1" }, counts);
 		scene.command("wait 1");
-		Assert.Equal(new[] { -2f, 2f }, Play.games().Select(game => game.transform.position.x).OrderBy(x => x));
+		// A dash game takes the bottom row under the circle; a circle game sits beside it.
+		GameRoot added = Play.games().Single(game => game != scene.mainGame);
+		Vector3 place = added.transform.position, main = scene.mainGame.transform.position;
+		Assert.Equal(added.type == GameLayout.Type.Landscape ? new[] { 0f, -1.2f, 0f, 1.2f } : new[] { 2f, 0f, -2f, 0f }, new[] { place.x, place.y, main.x, main.y });
 		Assert.Equal(0.9f, Time.timeScale);
 		GameManager.Score = 2500;
 		Play.playUntil(() => Play.games().Length == 3);

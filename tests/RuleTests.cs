@@ -83,6 +83,20 @@ public class RuleTests
 		Assert.Equal(new[] { scene.mainGame }, Play.games());
 	}
 
+	[Fact]
+	public void aLandscapeGameBesideAPortraitOneTakesTheBottomRow()
+	{
+		SceneBuilder scene = Play.start();
+		Play.tapToStart(scene);
+		GameLayout layout = Host.findAll<GameLayout>().Single();
+		layout.add(layout.landscapeGames[0]);
+		Host.run(1);
+		Assert.Equal(new[] { "(0.0, -1.2)", "(0.0, 1.2)" }, slots());
+		layout.add(layout.landscapeGames[0]);
+		Host.run(1);
+		Assert.Equal(new[] { "(-2.0, -1.2)", "(0.0, 1.2)", "(2.0, -1.2)" }, slots());
+	}
+
 	static string[] slots()
 	{
 		return Play.games().Select(game => string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0})", game.transform.position.x, game.transform.position.y)).OrderBy(slot => slot).ToArray();
