@@ -25,6 +25,7 @@ public class BaseScene : MonoBehaviour {
 		}
 		gameObject.SetActive(true);
 		if(isImmediatly) {
+			LeanTween.cancel(gameObject);
 			group.alpha = 1;
 			onCompleteShow();
 		} else {

@@ -36,7 +36,7 @@ public class GameOverScene : BaseScene {
 	public override void onCompleteShow() {
 		string msg = "DieMsg1";
 		int score = (int)GameManager.Score;
-		if (score < 500) {
+		if (score < 250) {
 			msg = "DieMsg1";
 		} else if (score < 500) {
 			msg = "DieMsg2";

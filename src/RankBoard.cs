@@ -239,7 +239,7 @@ public class RankBoard : MonoBehaviour
     error.SetActive(true);
     hideUserList();
     hideProgress();
-    errorText.text = errorMsg;
+    errorText.text = arg == null ? errorMsg : errorMsg + " " + arg;
     retryText.text = ScriptLocalization.Get("ErrorRetry");
   }
 

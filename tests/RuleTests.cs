@@ -103,7 +103,7 @@ public class RuleTests
 	}
 
 	[Theory]
-	[InlineData(499, "DieMsg1")]
+	[InlineData(499, "DieMsg2")]
 	[InlineData(500, "DieMsg3")]
 	[InlineData(749, "DieMsg3")]
 	[InlineData(750, "DieMsg4")]
@@ -121,17 +121,17 @@ public class RuleTests
 	}
 
 	[Theory]
-	[InlineData("not json", "ErrorServer")]
-	[InlineData("{\"status\":5}", "Error")]
-	[InlineData("{\"status\":0}", "ErrorUnregiRank")]
-	public void rankBoardShowsAnErrorForABadAnswer(string answer, string term)
+	[InlineData("not json", "ErrorServer", "")]
+	[InlineData("{\"status\":5}", "Error", " 5")]
+	[InlineData("{\"status\":0}", "ErrorUnregiRank", "")]
+	public void rankBoardShowsAnErrorForABadAnswer(string answer, string term, string code)
 	{
 		SceneBuilder scene = Play.start();
 		scene.rankBoard.gameObject.SetActive(true);
 		scene.rankBoard.gameObject.SendMessage("parseRank", answer);
 		Assert.True(scene.rankBoard.error.activeSelf);
 		Assert.False(scene.rankBoard.userListParent.activeSelf);
-		Assert.Equal(ScriptLocalization.Get(term), scene.rankBoard.errorText.text);
+		Assert.Equal(ScriptLocalization.Get(term) + code, scene.rankBoard.errorText.text);
 	}
 
 	[Fact]
