@@ -17,6 +17,7 @@ public class GameOverScene : BaseScene {
 		bestScoreText.text = GameManager.BestScore.ToString();
 		gameObject.SetActive(true);
 		if(isImmediatly) {
+			LeanTween.cancel(gameObject);
 			group.alpha = 1;
 			onCompleteShow();
 		} else {

@@ -40,6 +40,7 @@ public class MainScene : BaseScene {
 
 		gameObject.SetActive(true);
 		if(isImmediatly) {
+			LeanTween.cancel(gameObject);
 			group.alpha = 1;
 			circleGameObject.transform.localPosition = Vector3.zero;
 			circleGameObject.parent.transform.localPosition = originCirclePosition;
