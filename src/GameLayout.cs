@@ -160,7 +160,9 @@ public class GameLayout : MonoBehaviour
 
 		if (leftAddGameDelay <= 0)
 		{
-			add(addDealyGameRoot);
+			// A game over during the countdown has left the game scene; no game is added then.
+			if (UI.CurrentScene == UI.Scene.Game)
+				add(addDealyGameRoot);
 			addGameReadyText.gameObject.SetActive(false);
 			isAddingGame = false;
 		}
@@ -272,7 +274,9 @@ public class GameLayout : MonoBehaviour
 
 	void onCompleteAddGame()
 	{
-		GameManager.Pause = false;
+		// A game over during the slide keeps the game paused.
+		if (UI.CurrentScene == UI.Scene.Game)
+			GameManager.Pause = false;
 	}
 
 	/// <summary>

@@ -145,10 +145,12 @@ public class JobTests
 		Play.tapToStart(scene);
 		GameManager.Score = 1200;
 		Play.hitHurdle(scene);
-		string screen = scene.command("wait 1");
 		int score = (int)GameManager.Score;
-		Assert.Contains("ScoreText: " + GameManager.Score, screen);
-		Assert.Contains("BestText: " + GameManager.Score, screen);
+		// The level-up countdown that 1200 started neither adds a game nor resumes play.
+		string screen = scene.command("wait 5");
+		Assert.Contains("ScoreText: " + score, screen);
+		Assert.Contains("BestText: " + score, screen);
+		Assert.Single(Play.games());
 		Assert.Contains("PopupText: Good run", screen);
 		Play.start(data);
 		Assert.Equal(score, GameManager.BestScore);
@@ -178,6 +180,12 @@ public class JobTests
 		Play.playUntil(() => Play.games().Length == 3);
 		Assert.Equal(3, Play.games().Length);
 		Assert.Equal(1f, Time.timeScale);
+
+		// A game over while the new game slides in keeps the game paused.
+		Play.hitHurdle(scene);
+		float score = GameManager.Score;
+		scene.command("wait 1");
+		Assert.Equal(score, GameManager.Score);
 	}
 
 	[Fact]
