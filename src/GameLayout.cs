@@ -36,7 +36,7 @@ public class GameLayout : MonoBehaviour
 	public const float BlockFullSize = 1f;
 	public const float BlockHalfSize = 0.5f;
 	public const float BlockOneThirdSize = 0.333333334f;
-	public const float BlockTwoSize = 0.6666666f;
+	public const float BlockTwoThirdsSize = 0.6666666f;
 	public TMPro.TextMeshPro addGameReadyText;
 
 	static GameLayout self = null;

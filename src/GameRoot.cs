@@ -26,29 +26,29 @@ public class GameRoot : MonoBehaviour {
 		Vector3 scale = Vector3.one;
 		Vector3 backgroundScale = Vector3.one;
 
-		// The comparisons use exact float equality, so callers must pass these exact constants.
-		// For example 1f/3f matches, but 0.333f falls through to unit scale.
-		if(blockWidth == 1) {
+		// The comparisons use exact float equality, so callers must pass GameLayout's block sizes.
+		// For example 0.333f falls through to unit scale.
+		if(blockWidth == GameLayout.BlockFullSize) {
 			scale = Vector3.one;
 			backgroundScale = Vector3.one;
-		} else if(blockWidth == 0.5f) {
+		} else if(blockWidth == GameLayout.BlockHalfSize) {
 			scale = new Vector3(0.7f, 0.7f, 0);
 			backgroundScale = new Vector3(0.5f, backgroundScale.y, 0);
-		} else if(blockWidth == 1f/3f) {
+		} else if(blockWidth == GameLayout.BlockOneThirdSize) {
 			scale = new Vector3(0.5f, 0.5f, 0);
 			backgroundScale = new Vector3(0.34f, backgroundScale.y, 0);
-		} else if(blockWidth == 0.6666666f) {
+		} else if(blockWidth == GameLayout.BlockTwoThirdsSize) {
 			backgroundScale = new Vector3(0.675f, backgroundScale.y, 0);
-		} else if(blockWidth == 0.6666666f) {
+		} else if(blockWidth == GameLayout.BlockTwoThirdsSize) {
 			scale = new Vector3(0.5f, 0.5f, 0);
 			backgroundScale = new Vector3(0.6775f, 0.5f, 0);
 		}
 
 		// The height checks run after the width checks, so a half height overrides the content
 		// scale to 0.5 whatever width was chosen.
-		if(blockHeight == 1) {
+		if(blockHeight == GameLayout.BlockFullSize) {
 			backgroundScale = new Vector3(backgroundScale.x, 1f, 0);
-		} else if(blockHeight == 0.5f) {
+		} else if(blockHeight == GameLayout.BlockHalfSize) {
 			scale = new Vector3(0.5f, 0.5f, 0);
 			backgroundScale = new Vector3(backgroundScale.x, 0.5f, 0);
 		}
@@ -56,105 +56,105 @@ public class GameRoot : MonoBehaviour {
 		// For half-height blocks y is ±1.2, which puts top and bottom slots in opposite halves.
 		// For full-height blocks y is 0.
 		if(pos == GameLayout.Position.Top) {
-			if(blockHeight == 1) {
+			if(blockHeight == GameLayout.BlockFullSize) {
 				position = new Vector3(0, 0, 0);
 			} else {
 				position = new Vector3(position.x, 1.2f, 0);
 			}
 
-			if(blockWidth == 0.5f) {
+			if(blockWidth == GameLayout.BlockHalfSize) {
 				position = new Vector3(2, position.y, 0);
 
-			} else if(blockWidth == 1f/3f) {
+			} else if(blockWidth == GameLayout.BlockOneThirdSize) {
 				position = new Vector3(0, position.y, 0);
 			}
 
 		} else if(pos == GameLayout.Position.Bottom) {
-			if(blockHeight == 1) {
+			if(blockHeight == GameLayout.BlockFullSize) {
 				position = new Vector3(position.x, 0, 0);
 			} else {
 				position = new Vector3(position.x, -1.2f, 0);
 			}
 
-			if(blockWidth == 0.5f) {
+			if(blockWidth == GameLayout.BlockHalfSize) {
 				position = new Vector3(2, position.y, 0);
 
-			} else if(blockWidth == 1f/3f) {
+			} else if(blockWidth == GameLayout.BlockOneThirdSize) {
 				position = new Vector3(0, position.y, 0);
 
-			} else if(blockWidth == 0.6666666f) {
+			} else if(blockWidth == GameLayout.BlockTwoThirdsSize) {
 				position = new Vector3(1.35f, position.y, 0);
 
 			}
 
 		} else if(pos == GameLayout.Position.TopRight) {
-			if(blockHeight == 1) {
+			if(blockHeight == GameLayout.BlockFullSize) {
 				position = new Vector3(position.x, 0, 0);
 			} else {
 				position = new Vector3(position.x, 1.2f, 0);
 			}
 
-			if(blockWidth == 0.5f) {
+			if(blockWidth == GameLayout.BlockHalfSize) {
 				position = new Vector3(2, position.y, 0);
 
-			} else if(blockWidth == 1f/3f) {
+			} else if(blockWidth == GameLayout.BlockOneThirdSize) {
 				position = new Vector3(2.7f, position.y, 0);
 
-			} else if(blockWidth == 0.6666666f) {
+			} else if(blockWidth == GameLayout.BlockTwoThirdsSize) {
 				position = new Vector3(1.35f, position.y, 0);
 
 			}
 
 		} else if(pos == GameLayout.Position.TopLeft) {
-			if(blockHeight == 1) {
+			if(blockHeight == GameLayout.BlockFullSize) {
 				position = new Vector3(position.x, 0, 0);
 			} else {
 				position = new Vector3(position.x, 1.2f, 0);
 			}
 
-			if(blockWidth == 0.5f) {
+			if(blockWidth == GameLayout.BlockHalfSize) {
 				position = new Vector3(-2, position.y, 0);
 
-			} else if(blockWidth == 1f/3f) {
+			} else if(blockWidth == GameLayout.BlockOneThirdSize) {
 				position = new Vector3(-2.7f, position.y, 0);
 
-			} else if(blockWidth == 0.6666666f) {
+			} else if(blockWidth == GameLayout.BlockTwoThirdsSize) {
 				position = new Vector3(-1.35f, position.y, 0);
 
 			}
 
 		} else if(pos == GameLayout.Position.BottomLeft) {
-			if(blockHeight == 1) {
+			if(blockHeight == GameLayout.BlockFullSize) {
 				position = new Vector3(position.x, 0, 0);
 			} else {
 				position = new Vector3(position.x, -1.2f, 0);
 			}
 
-			if(blockWidth == 0.5f) {
+			if(blockWidth == GameLayout.BlockHalfSize) {
 				position = new Vector3(-2, position.y, 0);
 
-			} else if(blockWidth == 1f/3f) {
+			} else if(blockWidth == GameLayout.BlockOneThirdSize) {
 				position = new Vector3(-2.7f, position.y, 0);
 
-			} else if(blockWidth == 0.6666666f) {
+			} else if(blockWidth == GameLayout.BlockTwoThirdsSize) {
 				position = new Vector3(-1.35f, position.y, 0);
 
 			}
 
 		} else if(pos == GameLayout.Position.BottomRight) {
-			if(blockHeight == 1) {
+			if(blockHeight == GameLayout.BlockFullSize) {
 				position = new Vector3(position.x, 0, 0);
 			} else {
 				position = new Vector3(position.x, -1.2f, 0);
 			}
 
-			if(blockWidth == 0.5f) {
+			if(blockWidth == GameLayout.BlockHalfSize) {
 				position = new Vector3(2, position.y, 0);
 
-			} else if(blockWidth == 1f/3f) {
+			} else if(blockWidth == GameLayout.BlockOneThirdSize) {
 				position = new Vector3(2.7f, position.y, 0);
 
-			} else if(blockWidth == 0.6666666f) {
+			} else if(blockWidth == GameLayout.BlockTwoThirdsSize) {
 				position = new Vector3(1.35f, position.y, 0);
 
 			}
