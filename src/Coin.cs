@@ -24,10 +24,9 @@ public class Coin : MonoBehaviour, IPoolItem
 	/// </summary>
 	void Start()
 	{
-		float a = 1f;
-		text.color = new Color(text.color.r, text.color.g, text.color.b, a);
-		diamondSprite.color = new Color(diamondSprite.color.r, diamondSprite.color.g, diamondSprite.color.b, a);
-		addSprite.color = new Color(addSprite.color.r, addSprite.color.g, addSprite.color.b, a);
+		text.color = new Color(text.color.r, text.color.g, text.color.b, 1f);
+		diamondSprite.color = new Color(diamondSprite.color.r, diamondSprite.color.g, diamondSprite.color.b, 1f);
+		addSprite.color = new Color(addSprite.color.r, addSprite.color.g, addSprite.color.b, 1f);
 
 		transform.localScale = Vector3.one;
 		// Fades alpha from 1 to 0 over 0.7, then returns the coin to the pool.

@@ -165,8 +165,8 @@ public class GameRoot : MonoBehaviour {
 		// not chained to one tween. A tween cancelled on this object does not stop it.
 		if(isTween) {
 			LeanTween.moveLocal(gameObject, position, tweenTime).setEase(easeType);
-			LeanTween.scale(parent.gameObject, scale, tweenTime).setEase(easeType);
-			LeanTween.scale(background.gameObject, backgroundScale, tweenTime).setEase(easeType);
+			LeanTween.scale(parent, scale, tweenTime).setEase(easeType);
+			LeanTween.scale(background, backgroundScale, tweenTime).setEase(easeType);
 			if(onComplete != null) {
 				LeanTween.delayedCall(tweenTime, onComplete);
 			}
@@ -184,7 +184,6 @@ public class GameRoot : MonoBehaviour {
 	/// </summary>
 	public void setPositionImmediately(GameLayout.Position pos, float width, float height) {
 		Vector3 position = Vector3.zero;
-		Vector3 scale = Vector3.one;
 		Vector3 backgroundScale = Vector3.one;
 
 		if(pos == GameLayout.Position.Right) {
@@ -212,14 +211,10 @@ public class GameRoot : MonoBehaviour {
 	/// position, which setPosition never moves.
 	/// </summary>
 	public void resetPosition () {
-		Vector3 position = Vector3.zero;
-		Vector3 scale = Vector3.one;
-		Vector3 backgroundScale = Vector3.one;
-
-		LeanTween.moveLocal(gameObject, position, 0.5f).setEase(LeanTweenType.easeOutQuart);
-		LeanTween.moveLocal(parent.gameObject, Vector3.zero, 0.5f).setEase(LeanTweenType.easeOutQuart);
-		LeanTween.scale(parent.gameObject, scale, 0.5f).setEase(LeanTweenType.easeOutQuart);
-		LeanTween.scale(background.gameObject, backgroundScale, 0.5f).setEase(LeanTweenType.easeOutQuart);
+		LeanTween.moveLocal(gameObject, Vector3.zero, 0.5f).setEase(LeanTweenType.easeOutQuart);
+		LeanTween.moveLocal(parent, Vector3.zero, 0.5f).setEase(LeanTweenType.easeOutQuart);
+		LeanTween.scale(parent, Vector3.one, 0.5f).setEase(LeanTweenType.easeOutQuart);
+		LeanTween.scale(background, Vector3.one, 0.5f).setEase(LeanTweenType.easeOutQuart);
 	}
 
 	public GameLayout.Position LayoutPosition { get { return layoutPosition; } }

@@ -26,7 +26,7 @@ public class Init : MonoBehaviour {
 		// Held paused until the splash fade finishes, which is in onCompeleteTween.
 		GameManager.Pause = true;
 
-		var text = ScriptLocalization.Get("Init");
+		ScriptLocalization.Get("Init");
 
 		// Dummies are switched on for one frame so their components initialise, then switched off.
 		for (int i = 0, len = dummyList.Length; i < len; i++) {

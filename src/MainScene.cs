@@ -17,10 +17,8 @@ public class MainScene : BaseScene {
 		base.Awake();
 		// Captures the parent's starting position and scale so show can restore them.
 		if(circleGameObject != null) {
-			Vector3 originPos = circleGameObject.parent.transform.localPosition;
-			originCirclePosition = new Vector3(originPos.x, originPos.y, originPos.z);
-			originPos = circleGameObject.parent.transform.localScale;
-			originCircleScale = new Vector3(originPos.x, originPos.y, originPos.z);
+			originCirclePosition = circleGameObject.parent.transform.localPosition;
+			originCircleScale = circleGameObject.parent.transform.localScale;
 		}
 	}
 

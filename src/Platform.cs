@@ -43,9 +43,8 @@ public class Platform : MonoBehaviour {
 
 		genTime += Time.deltaTime;
 		if(genTime >= 0.1f) {
-			int hurdleCount = HurdleCount;
 			genTime = 0;
-			if(hurdleCount < maxHurdle && !GameManager.PauseMakeHurdle && MathUtil.random(1, GameManager.HurdlePercent) == 1) {
+			if(HurdleCount < maxHurdle && !GameManager.PauseMakeHurdle && MathUtil.random(1, GameManager.HurdlePercent) == 1) {
 				onCreateHurdle(ObjectPool.Clone(hurdleTemplete, hurdleParent.transform));
 			}
 		}
