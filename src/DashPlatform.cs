@@ -7,7 +7,7 @@ using MathType;
 /// so hurdles travel with it.
 /// </summary>
 public class DashPlatform : Platform {
-	const float HurdleZenX = 1.1f;
+	const float HurdleGenX = 1.1f;
 	public GameObject platform;
 	float lastSpikeX = -1000;
 
@@ -25,7 +25,7 @@ public class DashPlatform : Platform {
 		base.onCreateHurdle(hurdle);
 		hurdle.transform.SetParent(hurdleParent.transform);
 		hurdle.transform.localScale = Vector3.one;
-		hurdle.transform.localPosition = new Vector3(HurdleZenX, hurdle.transform.localPosition.y, 0);
+		hurdle.transform.localPosition = new Vector3(HurdleGenX, hurdle.transform.localPosition.y, 0);
 		for(int i = 0; i < hurdleParent.transform.childCount; i++) {
 			Transform sibling = hurdleParent.transform.GetChild(i);
 			if(sibling.gameObject != hurdle && 
