@@ -4,7 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules that the jobs rest on.
+/// The rules that play rests on: levels, speed, saved data, the layout, messages, rank errors and
+/// the pool.
 /// </summary>
 public class RuleTests
 {

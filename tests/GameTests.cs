@@ -7,9 +7,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job, each through the scene as the example builds it.
+/// One test for each thing the game does, each through the scene as the example builds it.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	[Fact]
 	public void bootLoadsSavedDataAndFadesTheSplashIntoTheMainScreen()
